@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace FKGeneratorConfig
+{
+    public partial class App : Application
+    {
+    }
+}
