@@ -86,7 +86,7 @@ namespace JPKGeneratorConfig
                 DbfFile file = new DbfFile(Kodowanie);
                 try
                 {
-                    file.Open(System.IO.Path.Combine(string.Format("{0}\\{1}", sciezkaProgramu, sciezkaBazy),
+                    file.Open(System.IO.Path.Combine(System.IO.Path.Combine(sciezkaProgramu, sciezkaBazy),
                               "INST_FK.DBF"), FileMode.Open);
                     DbfRecord rec = new DbfRecord(file.Header);
 
@@ -136,7 +136,7 @@ namespace JPKGeneratorConfig
             DbfFile file = new DbfFile(Kodowanie);
             try
             {
-                file.Open(System.IO.Path.Combine(string.Format("{0}\\{1}", sciezkaProgramu, sciezkaBazy),
+                file.Open(System.IO.Path.Combine(System.IO.Path.Combine(sciezkaProgramu, sciezkaBazy),
                           "DZIENNIK.DBF"), FileMode.Open);
                 DbfRecord rec = new DbfRecord(file.Header);
 

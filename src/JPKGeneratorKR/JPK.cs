@@ -123,11 +123,11 @@ namespace JPKGeneratorKR
         public XmlSerializerNamespaces xmlsn { get { return NameSpaces.XmlSerializerNamespaces; } }
 
         /// <summary>
-        /// This is emitted as xsi:schemaLocation. Having only a getter, it is written during
-        /// serialization and ignored when reading.
+        /// This is emitted as xsi:schemaLocation. The serializer writes only members that can be
+        /// set, so the setter is there but ignores what is read.
         /// </summary>
         [XmlAttribute("schemaLocation", Namespace = "http://www.w3.org/2001/XMLSchema-instance")]
-        public string XSDSchemaLocation { get { return NameSpaces.SchemaLocation; } }
+        public string XSDSchemaLocation { get { return NameSpaces.SchemaLocation; } set { } }
     }
 
     public class TNaglowek

@@ -238,8 +238,8 @@ namespace JPKGeneratorKR
                 // Column 2 holds "street house [flat]" and column 3 holds "postcode town". For
                 // example, "UL. LIPOWA 5 3" with "12-345 MIASTO" gives Ulica LIPOWA, NrDomu 5,
                 // NrLokalu 3, KodPocztowy 12-345, Miejscowosc MIASTO.
-                string adres = dbfkdes[2];
-                string miasto = dbfkdes[3];
+                string adres = dbfkdes[2].Trim();
+                string miasto = dbfkdes[3].Trim();
                 adres = adres.ToUpper();
                 if (adres.Contains("UL."))
                 {
