@@ -1,3 +1,6 @@
+using System.IO;
+using System.Xml.Serialization;
+
 namespace JPKGeneratorConfig
 {
     public class Config
@@ -30,6 +33,23 @@ namespace JPKGeneratorConfig
         {
             get { return daneFirm; }
             set { daneFirm = value; }
+        }
+
+        /// <summary>
+        /// Reads the settings from path. Where there is no file, the defaults stand.
+        /// </summary>
+        public static Config Load(string path)
+        {
+            if (!File.Exists(path))
+                return new Config();
+            using (var stream = File.OpenRead(path))
+                return (Config)new XmlSerializer(typeof(Config)).Deserialize(stream);
+        }
+
+        public void Save(string path)
+        {
+            using (var stream = File.Create(path))
+                new XmlSerializer(typeof(Config)).Serialize(stream, this);
         }
     }
 }
