@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Text;
 using SocialExplorer.IO.FastDBF;
 
 namespace Baza
@@ -46,6 +47,17 @@ namespace Baza
         public static void SizeDB(DbfFile file, ref int size)
         {
             size = file.Header.RecordCount;
+        }
+
+        /// <summary>
+        /// The code page of the DBF files by its name in the settings. "Mazovia" has no .NET
+        /// encoding of its own; any other name goes to Encoding.GetEncoding.
+        /// </summary>
+        public static Encoding GetEncoding(string name)
+        {
+            if (name == "Mazovia")
+                return new MazoviaEncoding();
+            return Encoding.GetEncoding(name);
         }
     }
 }

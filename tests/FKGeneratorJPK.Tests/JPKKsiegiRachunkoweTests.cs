@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Xml.Linq;
+using Baza;
 using JPKGeneratorKR;
 using Xunit;
 
@@ -101,6 +102,16 @@ namespace FKGeneratorJPK.Tests
             var jpk = Generator(DbfPliki.Firma(klucz: "INNY"), Encoding.ASCII);
             var ex = Assert.Throws<Exception>(() => jpk.CreatePodmiot1());
             Assert.StartsWith("createPodmiot1 Adres", ex.Message);
+        }
+
+        [Fact]
+        public void ReadsMazoviaTextAsPolishLetters()
+        {
+            XElement jpk = Generuj(DbfPliki.Firma("ZAK\u009CAD \u0098WI\u0090TEGO", "90-001 \u009C\u00A2d\u00A6"),
+                                   JPKBaza.GetEncoding("Mazovia")).Root;
+            XElement podmiot = jpk.Element(Tns + "Podmiot1");
+            Assert.Equal("ZAKŁAD ŚWIĘTEGO", podmiot.Element(Tns + "IdentyfikatorPodmiotu").Element(Etd + "PelnaNazwa").Value);
+            Assert.Equal("Łódź", podmiot.Element(Tns + "AdresPodmiotu").Element(Etd + "Miejscowosc").Value);
         }
     }
 }

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace FKGeneratorJPK
+{
+    public partial class App : Application
+    {
+    }
+}
