@@ -53,8 +53,8 @@ namespace FKGeneratorJPK
             cb_firma.ItemsSource = firmy;
             cb_firma.SelectedItem = firmy.FirstOrDefault(f => f.NazwaSystemowa == config.DomyslnaFirma);
 
-            cb_us.ItemsSource = Const.urzedy;
-            cb_us.SelectedIndex = 0;
+            cb_woj.ItemsSource = Const.wojewodztwaTab;
+            cb_woj.SelectedIndex = 0;
             dp_od.SelectedDate = new DateTime(DateTime.Today.Year, 1, 1);
             dp_do.SelectedDate = new DateTime(DateTime.Today.Year, 12, 31);
         }
@@ -64,6 +64,16 @@ namespace FKGeneratorJPK
             firma.SetData((Firma)cb_firma.SelectedItem);
             firma.Refresh();
             lb_close.Content = firma.CloseDate.ToShortDateString();
+        }
+
+        /// <summary>
+        /// Province i pairs with the tax-office code prefix (i + 1) * 2, read from the TKodUS name (Item0202).
+        /// </summary>
+        private void cb_woj_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        {
+            string prefiks = ((cb_woj.SelectedIndex + 1) * 2).ToString("00");
+            cb_us.ItemsSource = Const.urzedy.Where(u => u.KodUS.ToString().Substring(4, 2) == prefiks).ToList();
+            cb_us.SelectedIndex = 0;
         }
 
         private void Licencja_Click(object sender, RoutedEventArgs e)
