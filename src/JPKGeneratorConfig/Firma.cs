@@ -96,7 +96,7 @@ namespace JPKGeneratorConfig
                         close = Baza.JPKBaza.TworzDate(rec[6].Trim());
                     }
                     catch
-                    { }
+                    { close = new DateTime(); }
                     if (close < new DateTime(1950, 1, 1))
                         close = ZamknieteMiesiace();
                 }

@@ -116,8 +116,8 @@ namespace JPKGeneratorKR
         }
 
         /// <summary>
-        /// The serializer reads this property to emit the xmlns prefix declarations on the root
-        /// element.
+        /// The serializer skips this member, as it has no setter. CreateXLS passes the same
+        /// namespaces to Serialize, which declares them on the root element.
         /// </summary>
         [XmlNamespaceDeclarations]
         public XmlSerializerNamespaces xmlsn { get { return NameSpaces.XmlSerializerNamespaces; } }

@@ -407,8 +407,7 @@ namespace JPKGeneratorKR
                             }
                             s.KodKategorii = s.KodKonta.Split('-')[0].Trim();
                             // The indexer throws when the category code is not a key in
-                            // zespolyField. The empty catch below then drops the whole account
-                            // from the statement without any message.
+                            // zespolyField, and the catch below reports the account.
                             s.OpisKategorii = string.IsNullOrEmpty(zespolyField[s.KodKategorii])
                                                   ? s.KodKategorii
                                                   : zespolyField[s.KodKategorii];
@@ -422,16 +421,17 @@ namespace JPKGeneratorKR
                                                          : zespolyField[s.KodKonta];
                             }
 
-                            // A duplicate account code makes Add throw, and that account is
-                            // skipped by the empty catch.
+                            // A duplicate account code makes Add throw, and the catch below
+                            // reports the account.
                             zoiS.Add(s.KodKonta, s);
                             i++;
                             worker.ReportProgress((int)Math.Ceiling((i / planKontSizeField) * 100),
                                                   string.Format("Zestawienie obrotów i sald - {0} %",
                                                                 ((int)Math.Ceiling((i / planKontSizeField) * 100))));
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            throw new Exception(string.Format("Konto {0}: {1}", s.KodKonta, ex.Message));
                         }
                     }
                     while (db.ReadNext(dbdes));
@@ -656,8 +656,8 @@ namespace JPKGeneratorKR
         }
 
         /// <summary>
-        /// Returns column 1 of the first SL_DOW.DBF record whose column 0 contains s, or an empty
-        /// string if none does. An empty s matches the first record.
+        /// Returns column 1 of the first SL_DOW.DBF record whose column 0, trimmed, equals s, or an
+        /// empty string if none does.
         /// </summary>
         private string RodzajDOwoduCreate(string s)
         {
@@ -669,7 +669,7 @@ namespace JPKGeneratorKR
                 dbf.Read(0, community);
                 do
                 {
-                    if (community[0].ToString().Contains(s))
+                    if (community[0].Trim() == s)
                     {
                         return community[1].Trim();
                     }

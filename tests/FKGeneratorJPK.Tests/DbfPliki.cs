@@ -40,7 +40,7 @@ namespace FKGeneratorJPK.Tests
         /// <summary>
         /// A PLAN_KO row; kwoty sets columns as "column:amount" pairs.
         /// </summary>
-        static string[] Konto(string kod, string nazwa, string kwoty)
+        public static string[] Konto(string kod, string nazwa, string kwoty)
         {
             string[] row = Enumerable.Repeat("", 37).ToArray();
             row[0] = kod;

@@ -97,6 +97,19 @@ namespace FKGeneratorJPK.Tests
         }
 
         [Fact]
+        public void ReportsAnAccountThatCannotEnterTheStatement()
+        {
+            string program = DbfPliki.Firma();
+            DbfPliki.Zapisz(Path.Combine(program, "FIRMA", "PLAN_KO.DBF"), DbfPliki.Konto("201", "Rozrachunki", "7:5.00"),
+                            DbfPliki.Konto("202-01", "Bez kategorii", "7:1.00"));
+            var jpk = Generator(program, Encoding.ASCII);
+            jpk.Jpk = new JPK();
+            var ex = Assert.Throws<Exception>(() => jpk.Create(new BackgroundWorker { WorkerReportsProgress = true },
+                                                               new DateTime(2024, 5, 31)));
+            Assert.Contains("Konto 202-01", ex.Message);
+        }
+
+        [Fact]
         public void ReportsAnAddressErrorWithoutTheCompanysOwnRow()
         {
             var jpk = Generator(DbfPliki.Firma(klucz: "INNY"), Encoding.ASCII);

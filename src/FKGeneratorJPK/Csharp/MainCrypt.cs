@@ -59,12 +59,12 @@ namespace FKGeneratorJPK.Csharp
             List<int> z = new List<int>()
                     {           6, 5, 7, 2, 3, 4, 5, 6, 7     };
 
-            if (z.Count > 0)
+            if (s.Length == z.Count + 1)
             {
                 for (int i = 0; i < s.Length - 1; i++)
                     iloczyn += (z[i] * (s[i] - 48));
 
-                if (iloczyn % 11 == s[s.Length - 1] - 48 || (iloczyn % 11 == 10 && s[s.Length - 1] - 48 == 0))
+                if (iloczyn % 11 == s[s.Length - 1] - 48)
                     return true;
             }
             return false;
